@@ -1,0 +1,41 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Toggles the first child on and off every delay seconds while this object is active.
+/// </summary>
+public class blinking : MonoBehaviour
+{
+    GameObject obj;
+
+    public float delay;
+
+    /// <summary>
+    /// Both OnEnable and Start begin a loop, so on first activation two loops run at once.
+    /// </summary>
+    private void OnEnable()
+    {
+        obj = this.gameObject.transform.GetChild(0).gameObject;
+        StartCoroutine(Blink(true));
+    }
+
+    private void Start()
+    {
+        obj = this.gameObject.transform.GetChild(0).gameObject;
+        StartCoroutine(Blink(true));
+    }
+
+    IEnumerator Blink(bool var)
+    {
+        while (var)
+        {
+            obj.SetActive(false);
+            yield return new WaitForSeconds(delay);
+            obj.SetActive(true);
+            yield return new WaitForSeconds(delay);
+
+            yield return null;
+        }
+    }
+}

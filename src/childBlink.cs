@@ -1,0 +1,38 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class childBlink : MonoBehaviour
+{
+    private GameObject child;
+    public float delay;
+
+    void Start()
+    {
+        // Requires at least one child; child 0 is the one toggled.
+        child = gameObject.transform.GetChild(0).gameObject;
+        StartCoroutine(blink(true));
+    }
+
+    void OnEnable()
+    {
+        child = gameObject.transform.GetChild(0).gameObject;
+        // Runs on every enable, including the first, so Start and OnEnable together can launch two
+        // blink loops at once.
+        StartCoroutine(blink(true));
+    }
+    private IEnumerator blink(bool n)
+    {
+        // n never changes, so the loop lasts until the object is disabled, which stops its
+        // coroutines.
+        while (n)
+        {
+            child.SetActive(false);
+            yield return new WaitForSeconds(delay);
+            child.SetActive(true);
+            yield return new WaitForSeconds(delay);
+            yield return null;
+        }
+        yield return null;
+    }
+}

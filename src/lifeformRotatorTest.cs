@@ -1,0 +1,33 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class lifeformRotatorTest : MonoBehaviour
+{
+    public GameObject organism;
+    public float r1;
+    public float r2;
+    public float t;
+    
+    void Start()
+    {
+        StartCoroutine(looping(true));
+    }
+
+    /// <summary>
+    /// Picks a new random X angle between r1 and r2 every frame for as long as f is true; t is not
+    /// read here.
+    /// </summary>
+    IEnumerator looping(bool f)
+    {
+        while (f)
+        {
+            float rot = Random.Range(r1, r2);
+            // Quaternion components y and z are not Euler angles, so the reused y and z values are
+            // raw quaternion parts, not degrees.
+            organism.transform.localRotation = Quaternion.Euler(rot, organism.transform.localRotation.y, organism.transform.localRotation.z);
+
+            yield return null;
+        }
+    }
+}
