@@ -2,6 +2,7 @@
 // coroutines, written from what the scripts in src/ call. Engine.cs runs the frames.
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -134,10 +135,22 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>
+        /// As a component saved in a scene comes back: a script's public strings, arrays and lists
+        /// that nothing set are empty, not null.
+        /// </summary>
         public T AddComponent<T>() where T : Component, new()
         {
             var c = new T { gameObject = this };
             components.Add(c);
+            if (c is MonoBehaviour)
+                foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    if (f.GetValue(c) != null) continue;
+                    if (f.FieldType == typeof(string)) f.SetValue(c, "");
+                    else if (f.FieldType.IsArray) f.SetValue(c, System.Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                    else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, System.Activator.CreateInstance(f.FieldType));
+                }
             return c;
         }
 

@@ -40,4 +40,47 @@ public class MenuTests : Play
         Assert.Equal(200f, PlayerPrefs.GetFloat("sensitivity"));
         Assert.False(PlayerPrefs.HasKey("save file"));
     }
+
+    [Fact]
+    public void ContinueWithASaveLoadsMainOnTheSavedDay()
+    {
+        PlayerPrefs.SetInt("save file", 3);
+        menuManager menu = MenuScene.Build();
+        Run(10.1f);
+        Assert.Equal(1f, menu.text_continue.color.a);
+        Press(KeyCode.S);
+        Press(KeyCode.Space);
+        Run(2.1f);
+        Assert.Equal("main", Scene);
+        Assert.Equal(3, PlayerPrefs.GetInt("active day"));
+        Assert.Equal(0, PlayerPrefs.GetInt("first time"));
+    }
+
+    [Fact]
+    public void ExitQuitsAndTheMarkerStopsAtTheLastEntry()
+    {
+        menuManager menu = MenuScene.Build();
+        Run(10.1f);
+        Press(KeyCode.S);
+        Press(KeyCode.S);
+        Press(KeyCode.S);
+        Assert.Equal("exit", Marked(menu));
+        Press(KeyCode.Space);
+        Run(2.1f);
+        Assert.True(Application.hasQuit);
+        Assert.Equal("menu", Scene);
+    }
+
+    [Fact]
+    public void StartSkippingTheLineupDeletesTheSaveAndLoadsMain()
+    {
+        PlayerPrefs.SetInt("save file", 2);
+        menuManager menu = MenuScene.Build();
+        menu.debug_skipLineUp = true;
+        Run(10.1f);
+        Press(KeyCode.Space);
+        Run(2.1f);
+        Assert.Equal("main", Scene);
+        Assert.False(PlayerPrefs.HasKey("save file"));
+    }
 }

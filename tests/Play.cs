@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Does the engine's part for a test: an empty scene and PlayerPrefs, objects built as a scene
-/// holds them, fixed-length frames, aiming the camera and pressing.
+/// holds them, fixed-length frames and pressing.
 /// </summary>
 public abstract class Play
 {
@@ -49,8 +49,6 @@ public abstract class Play
         Input.SetKey(key, false);
         Engine.Frame(Step);
     }
-
-    protected static void Aim(Component camera, GameObject target) => camera.transform.LookAt(target.transform.position);
 
     protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 }

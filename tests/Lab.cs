@@ -1,0 +1,323 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The main scene's objects that the tests share, built as the scene holds them: the player with
+/// its camera, "standalone managers", and the devices that a test asks for. Targets stand in a
+/// grid in front of the camera, each within interaction reach. dayManager is off unless a test
+/// plays the day set-up; the day is then what it would have read.
+/// </summary>
+public abstract class Lab : Play
+{
+    protected GameObject player, cam, held, managers;
+    protected MouseLook look;
+    protected footstep steps;
+    protected globalVariables gl;
+    protected inventoryManager inventory;
+    protected dayManager day;
+    protected lifeformData data;
+    protected vesselHost vessel;
+    protected conditionMonitor condition;
+    protected death dead;
+    protected carrierLeverBranch console;
+    protected injectorHost injector;
+    protected injectorPanelBranch panel;
+    protected GameObject bench, intakeParent;
+    protected options opt;
+    protected cellDoor cell;
+    protected objectiveManager objective;
+    protected permissions perm;
+    protected computerTransition pc;
+    protected intakeSlot intake;
+    static int spots;
+
+    protected Lab(int activeDay = 1, string scene = "main") : base(scene)
+    {
+        spots = 0;
+        player = Obj("player", null, 0, 1, 0);
+        player.AddComponent<CharacterController>();
+        player.AddComponent<AudioSource>();
+        steps = player.AddComponent<footstep>();
+        cam = Obj("Main Camera", player, 0, 0.4f, 0);
+        cam.AddComponent<Camera>();
+        look = cam.AddComponent<MouseLook>();
+        look.playerBody = player.transform;
+        held = Obj("pos_held", cam, 0, 0, 0.3f);
+        managers = Obj("standalone managers", null, 0, -50, 0);
+        gl = managers.AddComponent<globalVariables>();
+        gl.playerCamera = cam.GetComponent<Camera>();
+        gl.interactionDistance = 4;
+        gl.pickupAllowed = gl.interactionAllowed_instrument = gl.interactionAllowed_casingRack = gl.interactionAllowed_injector = true;
+        gl.interactionAllowed_carrierLever = gl.interactionAllowed_analyzer = gl.interactionAllowed_welder = true;
+        gl.interactionAllowed_ejectDisk = gl.interactionAllowed_computer = true;
+        inventory = managers.AddComponent<inventoryManager>();
+        inventory.pos_held = held;
+        inventory.speaker_pickup = Speaker("pickup");
+        inventory.rng_1 = inventory.rng_2 = 1;
+        inventory.obsIntake = Solid("observatory intake", null, false, 0, -20, 0).AddComponent<observatoryIntake>();
+        day = managers.AddComponent<dayManager>();
+        day.enabled = false;
+        day.activeDay = activeDay;
+    }
+
+    /// <summary>
+    /// The next free place at eye height around the camera, 10 degrees apart on rings 2.5 and 3.4
+    /// units away, so that no target hides another and the camera's pitch stays level.
+    /// </summary>
+    protected static Vector3 Spot()
+    {
+        int n = spots++;
+        double a = ((n % 36) * 10 + (n / 36) * 5) * System.Math.PI / 180, r = 2.5 + 0.9 * (n / 36);
+        return new Vector3((float)(r * System.Math.Sin(a)), 1.4f, (float)(r * System.Math.Cos(a)));
+    }
+
+    /// <summary>A small visible box with a collider, at the next spot unless a place is given.</summary>
+    protected GameObject Solid(string name, GameObject parent = null, bool box = false, float x = float.NaN, float y = 0, float z = 0)
+    {
+        GameObject go = Obj(name, parent);
+        go.transform.position = float.IsNaN(x) ? Spot() : new Vector3(x, y, z);
+        go.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+        go.AddComponent<MeshRenderer>();
+        if (box) go.AddComponent<BoxCollider>(); else go.AddComponent<MeshCollider>();
+        return go;
+    }
+
+    protected static AudioSource Speaker(string name, GameObject parent = null) => Add<AudioSource>(name, parent);
+    protected static TMP_Text Text(string name, GameObject parent = null) => Add<TMP_Text>(name, parent);
+
+    protected static transition Fade()
+    {
+        var tran = Add<transition>("transition");
+        tran.viewblocker = Add<RawImage>("view blocker");
+        return tran;
+    }
+
+    protected itemBranch Item(string alias, GameObject parent = null)
+    {
+        var item = Solid(alias, parent).AddComponent<itemBranch>();
+        item.alias = alias;
+        item.canBePickedUp = true;
+        item.offset_scale = new Vector3(1, 1, 1);
+        return item;
+    }
+
+    /// <summary>Turns the player to face the target, and the camera onto it.</summary>
+    protected void Look(GameObject target)
+    {
+        Vector3 d = target.transform.position - cam.transform.position;
+        player.transform.rotation = Quaternion.Euler(0, (float)(System.Math.Atan2(d.x, d.z) * 180 / System.Math.PI), 0);
+        cam.transform.LookAt(target.transform.position);
+    }
+
+    protected void Interact(GameObject target)
+    {
+        Look(target);
+        Press();
+    }
+
+    protected options Options()
+    {
+        opt = Add<options>("options");
+        opt.mouse = look;
+        opt.parent = Obj("settings panel");
+        opt.sensValue_text = Text("sensitivity");
+        opt.increment = 10;
+        opt.minValue = 10;
+        opt.maxValue = 300;
+        return opt;
+    }
+
+    protected cellDoor Cell()
+    {
+        cell = Add<cellDoor>("cell door");
+        cell.anim = Add<Animator>("cell door animator");
+        cell.preventer = Obj("cell preventer");
+        cell.speaker_door = Speaker("cell door speaker");
+        cell.speaker_buzzer = Speaker("buzzer");
+        cell.speaker_cell = Speaker("cell light");
+        return cell;
+    }
+
+    /// <summary>The desk computer that the player enters, its exit hint, and the objective it completes.</summary>
+    protected void Computer()
+    {
+        perm = Add<permissions>("permissions");
+        perm.mouseLookScript = look;
+        perm.playerController = player.GetComponent<CharacterController>();
+        perm.footstepScript = steps;
+        perm.crosshair = Obj("crosshair");
+        if (cell == null) Cell();
+        objective = Add<objectiveManager>("objective");
+        objective.gl = gl;
+        objective.cell = cell;
+        objective.closerTrigger = Obj("closer trigger");
+        objective.closerTrigger.SetActive(false);
+        pc = managers.AddComponent<computerTransition>();
+        pc.exit = Add<exitHint>("exit hint");
+        pc.exit.hint = Obj("hint");
+        pc.exit.hint.SetActive(false);
+        pc.objective = objective;
+        pc.pos_held = held;
+        pc.player = player;
+        pc.playerCamera = cam;
+        pc.permScript = perm;
+        pc.trig_computer = Solid("computer");
+        pc.pos_computer = new Vector3(0, 1, 0.5f);
+        pc.rot_camera = Quaternion.Euler(20, 0, 0);
+        pc.rot_controller = Quaternion.identity;
+    }
+
+    /// <summary>Lifeform tables of 48 entries; every entry takes 40 nitro, 60 iso, 0 sevo.</summary>
+    protected lifeformData Lifeform()
+    {
+        data = managers.AddComponent<lifeformData>();
+        data.weight = new string[48];
+        data.depth = new string[48];
+        data.mainClass = new string[48];
+        data.subClass = new string[48];
+        data.trueClass = new string[48];
+        data.amount_nitro = new int[48];
+        data.amount_iso = new int[48];
+        data.amount_sevo = new int[48];
+        data.waypoint_index1 = new int[48];
+        data.waypoint_index2 = new int[48];
+        data.waypoint_index3 = new int[48];
+        data.waypoint_index4 = new int[48];
+        for (int i = 0; i < 48; i++)
+        {
+            data.weight[i] = i + "kg";
+            data.depth[i] = "-" + i + "m";
+            data.mainClass[i] = "MAIN" + i;
+            data.subClass[i] = "SUB" + i;
+            data.trueClass[i] = "CLASS " + (i % 12);
+            data.amount_nitro[i] = 40;
+            data.amount_iso[i] = 60;
+            data.waypoint_index2[i] = 1;
+            data.waypoint_index3[i] = 2;
+            data.waypoint_index4[i] = 3;
+        }
+        data.sound = new AudioClip();
+        data.sound_struggle = new AudioClip();
+        return data;
+    }
+
+    /// <summary>The vessel below at posDown, its carrier console, condition monitor and balance.</summary>
+    protected void Vessel()
+    {
+        if (data == null) Lifeform();
+        vessel = managers.AddComponent<vesselHost>();
+        vessel.day = day;
+        vessel.data = data;
+        vessel.balance = managers.AddComponent<balanceVariables>();
+        vessel.posUp = Spot();
+        vessel.posDown = vessel.posUp - new Vector3(0, 30, 0);
+        vessel.vesselParent = Obj("vessel", null, vessel.posDown.x, vessel.posDown.y, vessel.posDown.z);
+        vessel.duration_raise = 10;
+        vessel.duration_lower = 10;
+        vessel.speaker_vesselPulley = Speaker("pulley");
+        vessel.speaker_hoist = Speaker("hoist");
+        vessel.speaker_impact = Speaker("impact");
+        vessel.speaker_hoistshutoff = Speaker("hoist shutoff");
+        vessel.speaker_lifeform = Speaker("lifeform");
+        condition = Add<conditionMonitor>("condition monitor");
+        condition.vessel = vessel;
+        condition.conditionText = Text("condition");
+        condition.mainParent = Obj("condition main");
+        condition.logoParent = Obj("condition logo");
+        vessel.conditionmon = condition;
+        console = Add<carrierLeverBranch>("carrier lever");
+        console.day = day;
+        console.data = data;
+        console.vessel = vessel;
+        console.trig_lever = Solid("carrier lever trigger");
+        console.lever = Obj("carrier lever handle");
+        console.lights = new[] { Add<MeshRenderer>("boot light 1"), Add<MeshRenderer>("boot light 2"), Add<MeshRenderer>("boot light 3") };
+        console.on = new Material { name = "on" };
+        console.off = new Material { name = "off" };
+        console.sound_clicks = new AudioClip[3];
+        console.speaker_lever = Speaker("lever");
+        console.speaker_lights = Speaker("lights");
+        console.speaker_musicfinale = Speaker("music finale");
+        console.consoleParent_noData = Obj("no data");
+        console.consoleParent_lines = Obj("lines");
+        console.console_lockedState = Text("locked state");
+        console.console_depthstate = Text("depth state");
+        console.console_lines = new TMP_Text[6];
+        for (int i = 0; i < 6; i++) console.console_lines[i] = Text("console line " + i);
+        console.duration = 0.5f;
+    }
+
+    /// <summary>The death sequence's scene parts.</summary>
+    protected death Death()
+    {
+        dead = Add<death>("death");
+        foreach (string part in new[] { "pp_normal", "pp_death", "lifeform", "vesselParent", "brokenParent", "railingOriginal", "railingShifted" })
+            typeof(death).GetField(part).SetValue(dead, Obj(part));
+        dead.light_main = Add<Light>("main light");
+        dead.light_death = Add<Light>("death light");
+        dead.speaker_standalone = Speaker("death speaker");
+        dead.particle = Add<ParticleSystem>("death particles");
+        return dead;
+    }
+
+    /// <summary>
+    /// The injector: its panel (children in the order it reads them), the arm on its rail, the
+    /// canister intake, and the bench that the panel's area checker must see raised.
+    /// </summary>
+    protected void Injector()
+    {
+        if (vessel == null) Vessel();
+        if (dead == null) Death();
+        managers.AddComponent<blinker>();
+        injector = managers.AddComponent<injectorHost>();
+        GameObject p = Obj("injector panel");
+        Solid("start button", p);
+        Solid("move button", p);
+        Text("prompt", Obj("prompt canvas", p));
+        Speaker("button 1", p);
+        Speaker("button 2", p);
+        var checker = Solid("bench checker", p, true, 0, -30, 0).AddComponent<areaChecker>();
+        bench = Solid("bench", null, true, 0, -35, 0);
+        checker.player = bench;
+        Obj("unused", p);
+        Speaker("error", p);
+        panel = p.AddComponent<injectorPanelBranch>();
+        intakeParent = Obj("injector intake");
+        intakeParent.transform.position = Spot();
+        intake = Solid("intake trigger", intakeParent, false, intakeParent.transform.position.x, intakeParent.transform.position.y, intakeParent.transform.position.z).AddComponent<intakeSlot>();
+        Speaker("intake speaker", intake.gameObject);
+        intake.insertAllowed = true;
+        injector.casing = intakeParent;
+        injector.intake_parent = intakeParent;
+        injector.intake_true = intake;
+        injector.injectorButton = panel;
+        injector.vessel = vessel;
+        injector.data = data;
+        injector.console = console;
+        injector.dead = dead;
+        injector.anim = Add<Animator>("arm");
+        injector.speaker_struggle = Speaker("struggle");
+        injector.speaker_injectormove = Speaker("injector move");
+        injector.speaker_insertCase = Speaker("insert case");
+        injector.speaker_compressor = Speaker("compressor");
+        injector.invis_front = Obj("invisible front");
+        injector.invis_end = Obj("invisible end");
+        injector.injectorParent = Obj("injector arm");
+        injector.pos1 = new Vector3(0, 0, 1);
+        injector.duration = 1;
+        injector.interiorOrganism = Obj("organism");
+    }
+
+    /// <summary>A drug case: its liquid parent and mesh as children, and its amounts.</summary>
+    protected caseDetails DrugCase(float nitro, float iso, float sevo, GameObject parent = null)
+    {
+        itemBranch item = Item("case_drugs", parent);
+        Add<MeshRenderer>("liquid", Obj("liquids", item.gameObject));
+        var details = item.gameObject.AddComponent<caseDetails>();
+        details.case_nitro = nitro;
+        details.case_iso = iso;
+        details.case_sevo = sevo;
+        return details;
+    }
+}
