@@ -100,18 +100,15 @@ public class LineupTests : Lab
         lineup.document = document;
         lineup.ui_pos = (RectTransform)new GameObject("dialogue box", typeof(RectTransform)).transform;
         lineup.mouse = look;
-        lineup.viewblocker = Obj("view blocker");
-        lineup.crosshair = Obj("crosshair");
-        foreach (string s in new[] { "low", "high", "standalone", "boom", "stamp", "dialogueClick" })
-            typeof(lineupHost).GetField(s == "low" || s == "high" ? "speaker_ambience_" + s : "speaker_" + s).SetValue(lineup, Speaker(s));
         lineup.charDelay = 0.05f;
         lineup.dialogueUI = new[] { Text("dialogue") };
         for (int i = 1; i <= 7; i++) typeof(lineupHost).GetField("dialogue" + i).SetValue(lineup, "LINE " + i);
+        Wire(lineup);
         document.lineup = lineup;
-        document.speaker_intake = Speaker("intake");
         document.trig = Solid("document intake");
         document.folder = Solid("folder");
         document.velocity = 1;
+        Wire(document);
 
         Run(2.2f);
         Assert.InRange(lineup.dialogueUI[0].text.Length, 1, 5);

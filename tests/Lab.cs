@@ -1,3 +1,4 @@
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -83,6 +84,25 @@ public abstract class Lab : Play
         return go;
     }
 
+    /// <summary>
+    /// Fills the script's public object, speaker, text, animator, light, renderer, particle, clip
+    /// and material fields that are still empty with new ones named after the field, as the scene
+    /// wires them; the test sets the ones that matter first.
+    /// </summary>
+    protected static T Wire<T>(T script) where T : MonoBehaviour
+    {
+        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (f.GetValue(script) != null) continue;
+            System.Type t = f.FieldType;
+            if (t == typeof(GameObject)) f.SetValue(script, Obj(f.Name));
+            else if (t == typeof(AudioClip) || t == typeof(Material) || t == typeof(Texture)) f.SetValue(script, System.Activator.CreateInstance(t));
+            else if (typeof(Component).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t) && t != typeof(Transform) && t != typeof(RectTransform))
+                f.SetValue(script, typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(Obj(f.Name), null));
+        }
+        return script;
+    }
+
     protected static AudioSource Speaker(string name, GameObject parent = null) => Add<AudioSource>(name, parent);
     protected static TMP_Text Text(string name, GameObject parent = null) => Add<TMP_Text>(name, parent);
 
@@ -131,11 +151,7 @@ public abstract class Lab : Play
     protected cellDoor Cell()
     {
         cell = Add<cellDoor>("cell door");
-        cell.anim = Add<Animator>("cell door animator");
-        cell.preventer = Obj("cell preventer");
-        cell.speaker_door = Speaker("cell door speaker");
-        cell.speaker_buzzer = Speaker("buzzer");
-        cell.speaker_cell = Speaker("cell light");
+        Wire(cell);
         return cell;
     }
 
@@ -146,16 +162,14 @@ public abstract class Lab : Play
         perm.mouseLookScript = look;
         perm.playerController = player.GetComponent<CharacterController>();
         perm.footstepScript = steps;
-        perm.crosshair = Obj("crosshair");
+        Wire(perm);
         if (cell == null) Cell();
         objective = Add<objectiveManager>("objective");
         objective.gl = gl;
         objective.cell = cell;
-        objective.closerTrigger = Obj("closer trigger");
-        objective.closerTrigger.SetActive(false);
+        Wire(objective).closerTrigger.SetActive(false);
         pc = managers.AddComponent<computerTransition>();
-        pc.exit = Add<exitHint>("exit hint");
-        pc.exit.hint = Obj("hint");
+        pc.exit = Wire(Add<exitHint>("exit hint"));
         pc.exit.hint.SetActive(false);
         pc.objective = objective;
         pc.pos_held = held;
@@ -215,49 +229,27 @@ public abstract class Lab : Play
         vessel.vesselParent = Obj("vessel", null, vessel.posDown.x, vessel.posDown.y, vessel.posDown.z);
         vessel.duration_raise = 10;
         vessel.duration_lower = 10;
-        vessel.speaker_vesselPulley = Speaker("pulley");
-        vessel.speaker_hoist = Speaker("hoist");
-        vessel.speaker_impact = Speaker("impact");
-        vessel.speaker_hoistshutoff = Speaker("hoist shutoff");
-        vessel.speaker_lifeform = Speaker("lifeform");
         condition = Add<conditionMonitor>("condition monitor");
         condition.vessel = vessel;
-        condition.conditionText = Text("condition");
-        condition.mainParent = Obj("condition main");
-        condition.logoParent = Obj("condition logo");
-        vessel.conditionmon = condition;
+        vessel.conditionmon = Wire(condition);
+        Wire(vessel);
         console = Add<carrierLeverBranch>("carrier lever");
         console.day = day;
         console.data = data;
         console.vessel = vessel;
         console.trig_lever = Solid("carrier lever trigger");
-        console.lever = Obj("carrier lever handle");
         console.lights = new[] { Add<MeshRenderer>("boot light 1"), Add<MeshRenderer>("boot light 2"), Add<MeshRenderer>("boot light 3") };
-        console.on = new Material { name = "on" };
-        console.off = new Material { name = "off" };
         console.sound_clicks = new AudioClip[3];
-        console.speaker_lever = Speaker("lever");
-        console.speaker_lights = Speaker("lights");
-        console.speaker_musicfinale = Speaker("music finale");
-        console.consoleParent_noData = Obj("no data");
-        console.consoleParent_lines = Obj("lines");
-        console.console_lockedState = Text("locked state");
-        console.console_depthstate = Text("depth state");
         console.console_lines = new TMP_Text[6];
         for (int i = 0; i < 6; i++) console.console_lines[i] = Text("console line " + i);
+        Wire(console);
         console.duration = 0.5f;
     }
 
     /// <summary>The death sequence's scene parts.</summary>
     protected death Death()
     {
-        dead = Add<death>("death");
-        foreach (string part in new[] { "pp_normal", "pp_death", "lifeform", "vesselParent", "brokenParent", "railingOriginal", "railingShifted" })
-            typeof(death).GetField(part).SetValue(dead, Obj(part));
-        dead.light_main = Add<Light>("main light");
-        dead.light_death = Add<Light>("death light");
-        dead.speaker_standalone = Speaker("death speaker");
-        dead.particle = Add<ParticleSystem>("death particles");
+        dead = Wire(Add<death>("death"));
         return dead;
     }
 
@@ -296,14 +288,7 @@ public abstract class Lab : Play
         injector.data = data;
         injector.console = console;
         injector.dead = dead;
-        injector.anim = Add<Animator>("arm");
-        injector.speaker_struggle = Speaker("struggle");
-        injector.speaker_injectormove = Speaker("injector move");
-        injector.speaker_insertCase = Speaker("insert case");
-        injector.speaker_compressor = Speaker("compressor");
-        injector.invis_front = Obj("invisible front");
-        injector.invis_end = Obj("invisible end");
-        injector.injectorParent = Obj("injector arm");
+        Wire(injector);
         injector.pos1 = new Vector3(0, 0, 1);
         injector.duration = 1;
         injector.interiorOrganism = Obj("organism");
