@@ -24,22 +24,10 @@ public class ExplodedLaboratoryTests : Lab
         Wire(host).speaker_music.gameObject.AddComponent<speakerControls>().duration = 2;
         host.inviswall.SetActive(false);
         host.credits.SetActive(false);
-        var trigger = Add<enterTrainTrigger>("enter train trigger");
-        trigger.gameObject.AddComponent<BoxCollider>();
-        trigger.transform.position = new Vector3(10, 1, 3);
+        var trigger = Zone<enterTrainTrigger>(10, 3);
         trigger.player = player;
         trigger.host = host;
         trainTrigger = trigger.gameObject;
-    }
-
-    void Walk(float x, float z)
-    {
-        Vector3 p = player.transform.position;
-        for (int i = 1; i <= 10; i++)
-        {
-            player.transform.position = p + (new Vector3(x, p.y, z) - p) * (i / 10f);
-            Engine.Frame(Step);
-        }
     }
 
     [Fact]

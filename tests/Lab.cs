@@ -30,6 +30,15 @@ public abstract class Lab : Play
     protected objectiveManager objective;
     protected permissions perm;
     protected computerTransition pc;
+    protected transition tran;
+    protected sleepManager sleep;
+    protected dreamHost dream;
+    protected trainController train;
+    protected ambienceManager ambience;
+    protected equipmentManager equipment;
+    protected blockoutManager blockout;
+    protected detonatorHost detonator;
+    protected blankDiskManager blankDisk;
     protected intakeSlot intake;
     static int spots;
 
@@ -110,6 +119,8 @@ public abstract class Lab : Play
     {
         var tran = Add<transition>("transition");
         tran.viewblocker = Add<RawImage>("view blocker");
+        tran.color = new Color(0, 0, 0, 1);
+        tran.transitionSpeed = 1;
         return tran;
     }
 
@@ -121,6 +132,28 @@ public abstract class Lab : Play
         item.offset_scale = new Vector3(1, 1, 1);
         return item;
     }
+
+    /// <summary>Walks the player in ten frames to x, z at the same height.</summary>
+    protected void Walk(float x, float z)
+    {
+        Vector3 p = player.transform.position;
+        for (int i = 1; i <= 10; i++)
+        {
+            player.transform.position = p + (new Vector3(x, p.y, z) - p) * (i / 10f);
+            Engine.Frame(Step);
+        }
+    }
+
+    /// <summary>A box trigger of unit size that a walking player enters.</summary>
+    protected static T Zone<T>(float x, float z) where T : MonoBehaviour, new()
+    {
+        var zone = Add<T>(typeof(T).Name);
+        zone.gameObject.AddComponent<BoxCollider>();
+        zone.transform.position = new Vector3(x, 1, z);
+        return zone;
+    }
+
+    protected airlockHost Airlock() => Wire(Add<airlockHost>("airlock"));
 
     /// <summary>Turns the player to face the target, and the camera onto it.</summary>
     protected void Look(GameObject target)
@@ -180,6 +213,99 @@ public abstract class Lab : Play
         pc.pos_computer = new Vector3(0, 1, 0.5f);
         pc.rot_camera = Quaternion.Euler(20, 0, 0);
         pc.rot_controller = Quaternion.identity;
+    }
+
+    /// <summary>A speaker that fades, as the ambience and the cell light have.</summary>
+    protected static AudioSource Ambience(string name)
+    {
+        var speaker = Speaker(name);
+        speaker.gameObject.AddComponent<speakerControls>().duration = 2;
+        return speaker;
+    }
+
+    /// <summary>A sample case: its sphere and whisper speaker as children, as sampleBranch reads them.</summary>
+    protected sampleBranch Sample()
+    {
+        itemBranch item = Item("case_sample");
+        Obj("sphere", item.gameObject).SetActive(false);
+        Speaker("whispers", item.gameObject);
+        return item.gameObject.AddComponent<sampleBranch>();
+    }
+
+    /// <summary>
+    /// What sets up a day in the main scene: dayManager, now switched on, reading "active day",
+    /// with the dreams, sleep, train, ambience, equipment, blockouts, detonator and blank disk.
+    /// </summary>
+    protected void Day(int activeDay)
+    {
+        PlayerPrefs.SetInt("active day", activeDay);
+        if (data == null) Lifeform();
+        if (cell == null) Cell();
+        Options();
+        tran = Fade();
+        ambience = Add<ambienceManager>("ambience");
+        ambience.ambience_exterior = new[] { Ambience("exterior ambience") };
+        ambience.ambience_interior = new[] { Ambience("interior ambience") };
+        sleep = Add<sleepManager>("sleep");
+        sleep.opt = opt;
+        sleep.footsteps = steps;
+        sleep.pos_sleep = Obj("pos_sleep", null, 0, 0.6f, 0.2f);
+        sleep.pos_stand = Obj("pos_stand", null, 0, 1, 0);
+        sleep.player = player;
+        sleep.day = day;
+        sleep.look = look;
+        sleep.cc = player.GetComponent<CharacterController>();
+        sleep.tranScript = tran;
+        sleep.gl = gl;
+        sleep.trig_bed = Solid("bed");
+        sleep.cellLight = Ambience("cell light").GetComponent<speakerControls>();
+        sleep.ambience = ambience;
+        sleep.door = cell;
+        Wire(sleep).trig_closer.SetActive(false);
+        equipment = Wire(Add<equipmentManager>("equipment"));
+        blockout = Wire(Add<blockoutManager>("blockouts"));
+        dream = Add<dreamHost>("dreams");
+        dream.opt = opt;
+        dream.equipment = equipment;
+        dream.gl = gl;
+        dream.sleep = sleep;
+        dream.tranScript = tran;
+        dream.crackedVessel = Obj("cracked vessel");
+        dream.trig_crackedvessel = Solid("cracked vessel trigger", dream.crackedVessel);
+        dream.crackedVessel.SetActive(false);
+        dream.speaker_heart = Ambience("heart");
+        Wire(dream).parent_day0.SetActive(false);
+        detonator = Add<detonatorHost>("detonator");
+        detonator.activeSampleBranch = Sample();
+        Wire(detonator).detonatorParent.SetActive(false);
+        blankDisk = Add<blankDiskManager>("blank disk manager");
+        blankDisk.blankDiskBranch = Item("disk_blank");
+        Wire(blankDisk);
+        train = Add<trainController>("train controller");
+        train.opt = opt;
+        train.footsteps = steps;
+        train.player = player;
+        train.cc = player.GetComponent<CharacterController>();
+        train.parent = Obj("train", null, 0, 0, -1);
+        train.pos_player = Obj("pos_player", train.parent, 0, 1, 0);
+        train.pos_player_standup = Obj("pos_player_standup", train.parent, 0, 1, 1);
+        Wire(train).crosshair.SetActive(false);
+        day.detonator = detonator;
+        day.blankDisk = blankDisk;
+        day.blankDiskObj = blankDisk.blankDiskBranch.gameObject;
+        day.blankDiskObj.SetActive(false);
+        day.equipment = equipment;
+        day.data = data;
+        day.dream = dream;
+        day.sleep = sleep;
+        day.blockout = blockout;
+        day.mouse = look;
+        day.tranScript = tran;
+        day.gl = gl;
+        day.footsteps = steps;
+        day.trainManager = train;
+        day.day0_disableArray = new[] { Obj("day 0 hidden") };
+        Wire(day).enabled = true;
     }
 
     /// <summary>Lifeform tables of 48 entries; every entry takes 40 nitro, 60 iso, 0 sevo.</summary>
