@@ -66,6 +66,7 @@ public abstract class Lab : Play
         inventory.speaker_pickup = Speaker("pickup");
         inventory.rng_1 = inventory.rng_2 = 1;
         inventory.obsIntake = Solid("observatory intake", null, false, 0, -20, 0).AddComponent<observatoryIntake>();
+        Wire(inventory.obsIntake);
         day = managers.AddComponent<dayManager>();
         day.enabled = false;
         day.activeDay = activeDay;
