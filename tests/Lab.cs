@@ -421,6 +421,23 @@ public abstract class Lab : Play
         injector.interiorOrganism = Obj("organism");
     }
 
+    /// <summary>Holds the carrier lever through its boot, lets go, and waits for the vessel to arrive.</summary>
+    protected void SendVessel()
+    {
+        Look(console.trig_lever);
+        Hold("Interact", 1.9f);
+        Run(31f);
+    }
+
+    /// <summary>Raises the bench into the panel's area checker and moves the arm to end 1.</summary>
+    protected void ArmToEnd1()
+    {
+        bench.transform.position = panel.transform.GetChild(5).position;
+        Engine.Frame(Step);
+        Interact(panel.transform.GetChild(1).gameObject);
+        Run(1f);
+    }
+
     /// <summary>A drug case: its liquid parent and mesh as children, and its amounts.</summary>
     protected caseDetails DrugCase(float nitro, float iso, float sevo, GameObject parent = null)
     {
