@@ -111,7 +111,7 @@ namespace UnityEngine
                     b.enableSent = false;
                     Engine.Stop(c => c.owner == b);
                 }
-                else if (b.started && b.enabled && !b.enableSent)
+                else if (b.started && b.isActiveAndEnabled && !b.enableSent)
                 {
                     b.enableSent = true;
                     Engine.Send(b, "OnEnable");
@@ -180,7 +180,7 @@ namespace UnityEngine
             set => ownRotation = value.x == 0 && value.y == 0 && value.z == 0 && value.w == 0 ? Quaternion.identity : value;
         }
 
-        public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
+        internal Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
         public Vector3 position
         {
@@ -205,6 +205,7 @@ namespace UnityEngine
             get => parentTransform;
             set
             {
+                if (value == parentTransform) return;
                 Vector3 pos = position, scale = lossyScale;
                 Quaternion rot = rotation;
                 parentTransform?.children.Remove(this);

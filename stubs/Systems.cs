@@ -10,7 +10,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime;
-        public static float time => (float)Engine.now;
     }
 
     public enum KeyCode { E, Escape, S, Space, W }
@@ -115,7 +114,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public Vector3 point;
-        public float distance;
     }
 
     public static class Physics
@@ -136,7 +134,7 @@ namespace UnityEngine
                     || !Slab(origin.z, direction.z, min.z, max.z, ref near, ref far)
                     || near > best) continue;
                 best = near;
-                hitInfo = new RaycastHit { collider = c, point = origin + direction * near, distance = near };
+                hitInfo = new RaycastHit { collider = c, point = origin + direction * near };
             }
             return hitInfo.collider != null;
         }
