@@ -15,9 +15,7 @@ public class InjectorTests : Lab
     [Fact]
     public void TheRightDoseKnocksTheLifeformOutAndItsSampleIsPulledOnce()
     {
-        var spare = Solid("spare slot", Obj("spare slot parent")).AddComponent<intakeSlot>();
-        Speaker("spare speaker", spare.gameObject);
-        spare.insertAllowed = true;
+        intakeSlot spare = Slot("spare slot");
         Engine.Frame(Step);
         Assert.Equal("INSERT", panel.text.text);
         Interact(panel.button_move);

@@ -11,9 +11,7 @@ public class InstrumentTests : Lab
 
     public InstrumentTests()
     {
-        slot = Solid("instrument slot", Obj("instrument slot parent")).AddComponent<intakeSlot>();
-        Speaker("slot speaker", slot.gameObject);
-        slot.insertAllowed = true;
+        slot = Slot("instrument slot");
         instrument = managers.AddComponent<instrumentHost>();
         instrument.instrumentIntakeSlot = slot;
         instrument.canvas_details = new[] { Obj("details 1"), Obj("details 2") };

@@ -189,6 +189,17 @@ public abstract class Lab : Play
         return cell;
     }
 
+    /// <summary>The objective that opens the cell, with its closer trigger still off.</summary>
+    protected objectiveManager Objective()
+    {
+        if (cell == null) Cell();
+        objective = Add<objectiveManager>("objective");
+        objective.gl = gl;
+        objective.cell = cell;
+        Wire(objective).closerTrigger.SetActive(false);
+        return objective;
+    }
+
     /// <summary>The desk computer that the player enters, its exit hint, and the objective it completes.</summary>
     protected void Computer()
     {
@@ -197,11 +208,7 @@ public abstract class Lab : Play
         perm.playerController = player.GetComponent<CharacterController>();
         perm.footstepScript = steps;
         Wire(perm);
-        if (cell == null) Cell();
-        objective = Add<objectiveManager>("objective");
-        objective.gl = gl;
-        objective.cell = cell;
-        Wire(objective).closerTrigger.SetActive(false);
+        Objective();
         pc = managers.AddComponent<computerTransition>();
         pc.exit = Wire(Add<exitHint>("exit hint"));
         pc.exit.hint.SetActive(false);
@@ -402,11 +409,8 @@ public abstract class Lab : Play
         Obj("unused", p);
         Speaker("error", p);
         panel = p.AddComponent<injectorPanelBranch>();
-        intakeParent = Obj("injector intake");
-        intakeParent.transform.position = Spot();
-        intake = Solid("intake trigger", intakeParent, false, intakeParent.transform.position.x, intakeParent.transform.position.y, intakeParent.transform.position.z).AddComponent<intakeSlot>();
-        Speaker("intake speaker", intake.gameObject);
-        intake.insertAllowed = true;
+        intake = Slot("injector intake");
+        intakeParent = intake.transform.parent.gameObject;
         injector.casing = intakeParent;
         injector.intake_parent = intakeParent;
         injector.intake_true = intake;
@@ -436,6 +440,18 @@ public abstract class Lab : Play
         Engine.Frame(Step);
         Interact(panel.transform.GetChild(1).gameObject);
         Run(1f);
+    }
+
+    /// <summary>A case slot: its trigger, with the speaker as its child, is the first child of the slot.</summary>
+    protected intakeSlot Slot(string name)
+    {
+        GameObject parent = Obj(name);
+        parent.transform.position = Spot();
+        var slot = Solid(name + " trigger", parent).AddComponent<intakeSlot>();
+        slot.transform.localPosition = new Vector3(0, 0, 0);
+        Speaker(name + " speaker", slot.gameObject);
+        slot.insertAllowed = true;
+        return slot;
     }
 
     /// <summary>A drug case: its liquid parent and mesh as children, and its amounts.</summary>

@@ -12,10 +12,7 @@ public class ObservatoryTests : Lab
         observatoryIntake intake = inventory.obsIntake;
         intake.transform.position = Spot();
         intake.opt = Options();
-        intake.objective = objective = Add<objectiveManager>("objective");
-        objective.gl = gl;
-        objective.cell = Cell();
-        Wire(objective).closerTrigger.SetActive(false);
+        intake.objective = Objective();
         var explosion = Add<explosionManager>("explosion");
         explosion.player = player;
         explosion.tranScript = Fade();
