@@ -60,9 +60,10 @@ public static class Program
         foreach (string key in args)
         {
             if (loaded != null || Application.hasQuit) break;
-            Input.SetKey(keys[key.ToLowerInvariant()], true);
+            KeyCode pressed = keys[key.ToLowerInvariant()];
+            Input.SetKey(pressed, true);
             Engine.Frame(Step);
-            Input.SetKey(keys[key.ToLowerInvariant()], false);
+            Input.SetKey(pressed, false);
             Engine.Frame(Step);
             Console.WriteLine($"{key}: " + Shows(menu));
         }
