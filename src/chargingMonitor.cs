@@ -37,11 +37,11 @@ public class chargingMonitor : MonoBehaviour
     {
         while(charging == true)
         {
-            // Only an exact match stops growth, so charger_maxvalue should be reachable in steps
-            // of increment_charge from the start value, or the level climbs past the maximum.
+            // Grows by increment_charge until it reaches charger_maxvalue, and stops there.
             if (welder.chargeLevel != balance.charger_maxvalue)
             {
                 welder.chargeLevel = welder.chargeLevel + balance.increment_charge;
+                if (welder.chargeLevel > balance.charger_maxvalue) { welder.chargeLevel = balance.charger_maxvalue; }
             }
             chargevalue_text.text = welder.chargeLevel.ToString() + $"/{balance.charger_maxvalue}";
             yield return new WaitForSeconds(balance.delay_charge);

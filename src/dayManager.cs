@@ -99,7 +99,7 @@ public class dayManager : MonoBehaviour
             case 2:
                 data.SelectLifeform(false, false);
                 data.sound = data.sound_day2;
-                data.sound_struggle = data.soundstruggle_day1;
+                data.sound_struggle = data.soundstruggle_day2;
                 data.threatLevel = "3";
                 // Destroys the detonator parent, so on day 2 SpawnDetonator can no longer run.
                 detonator.HideMarkedCasing();

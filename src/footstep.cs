@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Sits on the player and plays its step sound while the player moves with footsteps enabled;
-/// callers turn it off while they move the player themselves.
+/// Sits on the player and plays its step sound while the player moves with footsteps enabled.
 /// </summary>
 public class footstep : MonoBehaviour
 {

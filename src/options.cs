@@ -89,13 +89,13 @@ public class options : MonoBehaviour
         if(viewing)
         {
             parent.SetActive(true);
-            // Each scroll step moves by increment and saves right away; the check happens before
-            // the step, so with an increment of 10 and a max of 205, 200 can go to 210.
+            // Each scroll step moves by increment, held within minValue..maxValue, and saves right away.
             if(Input.GetAxis("Mouse ScrollWheel") > 0)
             {
                 if (true_sensitivity < maxValue)
                 {
                     true_sensitivity += increment;
+                    if (true_sensitivity > maxValue) { true_sensitivity = maxValue; }
                     SaveValue();
                 }
             }
@@ -104,6 +104,7 @@ public class options : MonoBehaviour
                 if (true_sensitivity > minValue)
                 {
                     true_sensitivity -= increment;
+                    if (true_sensitivity < minValue) { true_sensitivity = minValue; }
                     SaveValue();
                 }
             }

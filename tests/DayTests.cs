@@ -26,6 +26,8 @@ public class DayTests : Lab
         Assert.Equal(new[] { "", "1", "3", "5", "" }[d], data.threatLevel);
         Assert.Equal(d == 1, data.isClassKnown);
         Assert.Equal(d == 3, data.isHostile);
+        if (d >= 1 && d <= 3)
+            Assert.Same(new[] { data.soundstruggle_day1, data.soundstruggle_day2, data.soundstruggle_day3 }[d - 1], data.sound_struggle);
         Assert.Equal(d == 0, player.transform.parent == train.parent.transform);
         Assert.Equal(d == 0, blockout.parent_exterior.activeSelf);
         Assert.Equal(d == 2, blankDisk.readyToFire && day.blankDiskObj.activeSelf);

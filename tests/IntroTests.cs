@@ -39,12 +39,13 @@ public class FadeTests : Play
 public class SettingsTests : Lab
 {
     [Fact]
-    public void EscapeTogglesTheSettingsOutsideTheComputerAndTheWheelStepsTheSavedSensitivity()
+    public void EscapeTogglesTheSettingsOutsideTheComputerAndTheWheelStepsTheSavedSensitivityWithinItsLimits()
     {
         PlayerPrefs.SetFloat("sensitivity", 200);
         Computer();
         Options();
-        opt.maxValue = 210;
+        opt.maxValue = 205;
+        opt.minValue = 192;
         opt.settingsAllowed = true;
         Run(0.1f);
         Press(KeyCode.Escape);
@@ -53,13 +54,15 @@ public class SettingsTests : Lab
         Run(0.1f);
         Input.SetAxis("Mouse ScrollWheel", 0);
         Engine.Frame(Step);
-        Assert.Equal(210f, opt.true_sensitivity);
-        Assert.Equal(210f, PlayerPrefs.GetFloat("sensitivity"));
-        Assert.Equal(210f, look.mouseSensitivity);
+        Assert.Equal(205f, opt.true_sensitivity);
+        Assert.Equal(205f, PlayerPrefs.GetFloat("sensitivity"));
+        Assert.Equal(205f, look.mouseSensitivity);
         Input.SetAxis("Mouse ScrollWheel", -1);
         Engine.Frame(Step);
+        Assert.Equal(195f, PlayerPrefs.GetFloat("sensitivity"));
+        Run(0.1f);
         Input.SetAxis("Mouse ScrollWheel", 0);
-        Assert.Equal(200f, PlayerPrefs.GetFloat("sensitivity"));
+        Assert.Equal(192f, PlayerPrefs.GetFloat("sensitivity"));
         Press(KeyCode.Escape);
         Assert.False(opt.parent.activeSelf);
 

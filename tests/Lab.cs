@@ -347,6 +347,9 @@ public abstract class Lab : Play
         }
         data.sound = new AudioClip();
         data.sound_struggle = new AudioClip();
+        data.soundstruggle_day1 = new AudioClip();
+        data.soundstruggle_day2 = new AudioClip();
+        data.soundstruggle_day3 = new AudioClip();
         return data;
     }
 

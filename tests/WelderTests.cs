@@ -18,7 +18,7 @@ public class WelderTests : Lab
         balance.delay_repair = 0.5f;
         balance.increment_repair = 5;
         balance.charger_maxvalue = 100;
-        balance.increment_charge = 10;
+        balance.increment_charge = 30;
         balance.delay_charge = 0.1f;
         vessel.vesselParent.transform.position = vessel.posUp;
         hull = Solid("vessel hull", vessel.vesselParent, false, vessel.posUp.x, vessel.posUp.y, vessel.posUp.z);
@@ -60,7 +60,7 @@ public class WelderTests : Lab
     }
 
     [Fact]
-    public void WeldingRepairsUpTo100SpendsChargeUntilNoneIsLeftAndTheDockRecharges()
+    public void WeldingRepairsUpTo100SpendsChargeUntilNoneIsLeftAndTheDockRechargesToItsMaximum()
     {
         Run(0.6f);
         Assert.Equal(100f, welder.chargeLevel);
@@ -73,10 +73,16 @@ public class WelderTests : Lab
         Assert.Equal(60f, welder.chargeLevel);
         StopWelding();
         Assert.False(welder.welding || welder.sparks.isPlaying || welder.speaker_welding.isPlaying);
+        // 60 is off the charger's step of 30 below its maximum of 100.
+        Interact(charger.gameObject);
+        Run(0.6f);
+        Assert.Equal("100/100", charger.charger.chargevalue_text.text);
+        Interact(welderItem.gameObject);
+        Run(0.5f);
         vessel.condition = 98;
         Weld(0.6f);
         Assert.Equal(100f, vessel.condition);
-        Run(2.5f);
+        Run(4.5f);
         Assert.Equal(0f, welder.chargeLevel);
         Assert.False(welder.welding || welder.speaker_welding.isPlaying);
         StopWelding();
