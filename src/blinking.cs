@@ -12,7 +12,7 @@ public class blinking : MonoBehaviour
     public float delay;
 
     /// <summary>
-    /// Both OnEnable and Start begin a loop, so on first activation two loops run at once.
+    /// Runs on every enable, including the first, so this is the one place the blink loop starts.
     /// </summary>
     private void OnEnable()
     {
@@ -23,7 +23,6 @@ public class blinking : MonoBehaviour
     private void Start()
     {
         obj = this.gameObject.transform.GetChild(0).gameObject;
-        StartCoroutine(Blink(true));
     }
 
     IEnumerator Blink(bool var)

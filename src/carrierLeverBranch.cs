@@ -70,73 +70,67 @@ public class carrierLeverBranch : MonoBehaviour
     {
         RaycastHit hit;
 
-        if (Physics.Raycast(gl.playerCamera.transform.position, gl.playerCamera.transform.forward, out hit, gl.interactionDistance))
+        if (Physics.Raycast(gl.playerCamera.transform.position, gl.playerCamera.transform.forward, out hit, gl.interactionDistance) && gl.interactionAllowed_carrierLever && !gl.holdingWelder && Input.GetButton("Interact") && hit.collider.gameObject == trig_lever)
         {
-            if (gl.interactionAllowed_carrierLever && !gl.holdingWelder)
+            //On Button
+
+            holding = true;
+
+            if(!fs1)
             {
-                if (Input.GetButton("Interact") && hit.collider.gameObject == trig_lever)
+                speaker_lever.PlayOneShot(sound_down);
+
+                currentPos = lever.transform.localPosition;
+                nextPos = posDown;
+                elapsed = 0;
+
+                moving = true;
+
+                // Boot lights come on only before the vessel is sent; after that the lever
+                // just moves.
+                if (!sent)
                 {
-                    //On Button
-
-                    holding = true;
-
-                    if(!fs1)
-                    {
-                        speaker_lever.PlayOneShot(sound_down);
-
-                        currentPos = lever.transform.localPosition;
-                        nextPos = posDown;
-                        elapsed = 0;
-
-                        moving = true;
-
-                        // Boot lights come on only before the vessel is sent; after that the lever
-                        // just moves.
-                        if (!sent)
-                        {
-                            StartCoroutine("BootUp");
-                        }
-
-
-                        fs2 = false;
-                        fs1 = true;
-                    }
+                    StartCoroutine("BootUp");
                 }
-                else
+
+
+                fs2 = false;
+                fs1 = true;
+            }
+        }
+        else
+        {
+            //Off Button
+
+            holding = false;
+
+            if(!fs2)
+            {
+
+
+                speaker_lever.PlayOneShot(sound_up);
+
+                currentPos = lever.transform.localPosition;
+                nextPos = posUp;
+                elapsed = 0;
+
+                moving = true;
+
+                // Releasing stops BootUp and turns off the lights, so the lever must be
+                // held for the whole boot.
+                ResetBoot();
+
+                // Sending needs BootUp to have finished while held, and happens only once
+                // because sent stays true.
+                if (ready && !sent)
                 {
-                    //Off Button
-
-                    holding = false;
-
-                    if(!fs2)
-                    {
-
-
-                        speaker_lever.PlayOneShot(sound_up);
-
-                        currentPos = lever.transform.localPosition;
-                        nextPos = posUp;
-                        elapsed = 0;
-
-                        moving = true;
-
-                        // Releasing stops BootUp and turns off the lights, so the lever must be
-                        // held for the whole boot.
-                        ResetBoot();
-
-                        // Sending needs BootUp to have finished while held, and happens only once
-                        // because sent stays true.
-                        if (ready && !sent)
-                        {
-                            StartCoroutine(SendAfterDelay());
-                            speaker_lights.PlayOneShot(sound_beep);
-                            sent = true;
-                        }
-
-                        fs1 = false;
-                        fs2 = true;
-                    }
+                    StartCoroutine(SendAfterDelay());
+                    speaker_lights.PlayOneShot(sound_beep);
+                    sent = true;
                 }
+
+                fs1 = false;
+                fs2 = true;
             }
         }
     }

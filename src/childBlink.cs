@@ -11,14 +11,12 @@ public class childBlink : MonoBehaviour
     {
         // Requires at least one child; child 0 is the one toggled.
         child = gameObject.transform.GetChild(0).gameObject;
-        StartCoroutine(blink(true));
     }
 
     void OnEnable()
     {
         child = gameObject.transform.GetChild(0).gameObject;
-        // Runs on every enable, including the first, so Start and OnEnable together can launch two
-        // blink loops at once.
+        // Runs on every enable, including the first, so this is the one place the blink loop starts.
         StartCoroutine(blink(true));
     }
     private IEnumerator blink(bool n)

@@ -150,9 +150,9 @@ public class computerTransition : MonoBehaviour
         // fs makes the objective complete at most once per scene load, 2 s after the first exit.
         if(fs == false)
         {
+            fs = true;
             yield return new WaitForSeconds(2f);
             objective.ObjectiveCompleted();
-            fs = true;
         }
     }
     IEnumerator jank()

@@ -90,59 +90,58 @@ public class instrumentLever : MonoBehaviour
     {
         RaycastHit hit;
 
-        if (gl.interactionAllowed_injector && gl.holdingWelder == false && Physics.Raycast(gl.playerCamera.transform.position, gl.playerCamera.transform.forward, out hit, gl.interactionDistance))
+        if (gl.interactionAllowed_injector && gl.holdingWelder == false && Physics.Raycast(gl.playerCamera.transform.position, gl.playerCamera.transform.forward, out hit, gl.interactionDistance) && Input.GetButton("Interact") && hit.collider.gameObject == trig && allowed)
         {
-            if ((Input.GetButton("Interact") && hit.collider.gameObject == trig && allowed))
+            holding = true;
+            // fs1 and fs2 alternate so the press and release setups each run once per hold,
+            // even though Update sees the held button every frame.
+            if (fs1 == false) //to block function execution
             {
-                holding = true;
-                // fs1 and fs2 alternate so the press and release setups each run once per hold,
-                // even though Update sees the held button every frame.
-                if (fs1 == false) //to block function execution
+                pouring = true;
+                if (instrument.dataAvailable)
                 {
-                    pouring = true;
-                    if (instrument.dataAvailable)
-                    {
-                        // Only the coroutine named by string can be stopped through
-                        // StopCoroutine("PourChemical") on release.
-                        StartCoroutine("PourChemical");
-                    }
-                    // The sound and particles start only below 100. PourChemical stops them once
-                    // the sum reaches 100 during the hold.
-                    if (instrument.bootupFinished && (caseBranch.case_sum < 100f))
-                    {
-                        speaker_pouring.Play();
-                        particle.Play();
-                    }
-                    currentRot = lever.transform.localRotation; //get the current local rotation
-                    currentPos = revolverHolder.transform.localPosition;
-                    nextRot = rotDown;
-                    nextPos = posDown;
-                    elapsed_lever = 0.0f; //the duration determines how fast this happens
-                    speaker_down.Play();
-                    moving = true; //true = start funciton Movement runtime function and execute function visuals
-                    fs2 = false;
-                    fs1 = true;
+                    // Only the coroutine named by string can be stopped through
+                    // StopCoroutine("PourChemical") on release.
+                    StartCoroutine("PourChemical");
                 }
+                // The sound and particles start only below 100. PourChemical stops them once
+                // the sum reaches 100 during the hold.
+                if (instrument.bootupFinished && (caseBranch.case_sum < 100f))
+                {
+                    speaker_pouring.Play();
+                    particle.Play();
+                }
+                currentRot = lever.transform.localRotation; //get the current local rotation
+                currentPos = revolverHolder.transform.localPosition;
+                nextRot = rotDown;
+                nextPos = posDown;
+                elapsed_lever = 0.0f; //the duration determines how fast this happens
+                elapsed_revolver = 0.0f;
+                speaker_down.Play();
+                moving = true; //true = start funciton Movement runtime function and execute function visuals
+                fs2 = false;
+                fs1 = true;
             }
-            else
+        }
+        else
+        {
+            holding = false;
+            if (fs2 == false) //to block function execution
             {
-                holding = false;
-                if (fs2 == false) //to block function execution
-                {
-                    pouring = false;
-                    StopCoroutine("PourChemical");
-                    speaker_pouring.Stop();
-                    particle.Stop();
-                    currentRot = lever.transform.localRotation; //get the current local rotation
-                    currentPos = revolverHolder.transform.localPosition;
-                    nextRot = rotUp;
-                    nextPos = posUp;
-                    elapsed_lever = 0.0f; //the duration determines how fast this happens
-                    speaker_up.Play();
-                    moving = true; //true = start funciton Movement runtime function and execute function visuals
-                    fs1 = false;
-                    fs2 = true;
-                }
+                pouring = false;
+                StopCoroutine("PourChemical");
+                speaker_pouring.Stop();
+                particle.Stop();
+                currentRot = lever.transform.localRotation; //get the current local rotation
+                currentPos = revolverHolder.transform.localPosition;
+                nextRot = rotUp;
+                nextPos = posUp;
+                elapsed_lever = 0.0f; //the duration determines how fast this happens
+                elapsed_revolver = 0.0f;
+                speaker_up.Play();
+                moving = true; //true = start funciton Movement runtime function and execute function visuals
+                fs1 = false;
+                fs2 = true;
             }
         }
     }
@@ -299,9 +298,7 @@ public class instrumentLever : MonoBehaviour
             {
                 elapsed_revolver += Time.deltaTime;
                 float percentageComplete_revolver = elapsed_revolver / duration_revolver;
-                // Progress uses the lever's fraction, so elapsed_revolver and duration_revolver
-                // have no effect on the holder. elapsed_revolver is also never reset.
-                revolverHolder.transform.localPosition = Vector3.Lerp(currentPos, nextPos, percentageComplete_lever);
+                revolverHolder.transform.localPosition = Vector3.Lerp(currentPos, nextPos, percentageComplete_revolver);
             }
         }
 

@@ -99,25 +99,21 @@ public class laserBranch : MonoBehaviour {
 
     void PullData() {
         RaycastHit hit;
-        if (Physics.Raycast(gl.playerCamera.transform.position, gl.playerCamera.transform.forward, out hit, gl.interactionDistance)) {
-            // The pull starts only while the beam is on the hole and the vessel has arrived;
-            // looking away stops it.
-            if(holding && hit.collider.gameObject == trig_hole && vessel.arrived) {
-                if(!fs1) {
-                    pulling = true;
-                    StartCoroutine("pullLoop");
-                    fs2 = false;
-                    fs1 = true;
-                }
-            } else {
-                // The raycast must hit something for this stop to run; aiming at empty space
-                // leaves the pull going.
-                if(!fs2) {
-                    pulling = false;
-                    StopCoroutine("pullLoop");
-                    fs1 = false;
-                    fs2 = true;
-                }
+        // The pull starts only while the beam is on the hole and the vessel has arrived;
+        // looking away stops it.
+        if (Physics.Raycast(gl.playerCamera.transform.position, gl.playerCamera.transform.forward, out hit, gl.interactionDistance) && holding && hit.collider.gameObject == trig_hole && vessel.arrived) {
+            if(!fs1) {
+                pulling = true;
+                StartCoroutine("pullLoop");
+                fs2 = false;
+                fs1 = true;
+            }
+        } else {
+            if(!fs2) {
+                pulling = false;
+                StopCoroutine("pullLoop");
+                fs1 = false;
+                fs2 = true;
             }
         }
     }

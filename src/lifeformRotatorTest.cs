@@ -23,9 +23,7 @@ public class lifeformRotatorTest : MonoBehaviour
         while (f)
         {
             float rot = Random.Range(r1, r2);
-            // Quaternion components y and z are not Euler angles, so the reused y and z values are
-            // raw quaternion parts, not degrees.
-            organism.transform.localRotation = Quaternion.Euler(rot, organism.transform.localRotation.y, organism.transform.localRotation.z);
+            organism.transform.localRotation = Quaternion.Euler(rot, organism.transform.localRotation.eulerAngles.y, organism.transform.localRotation.eulerAngles.z);
 
             yield return null;
         }

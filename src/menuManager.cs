@@ -142,6 +142,7 @@ public class menuManager : MonoBehaviour
     /// </summary>
     IEnumerator main(string task)
     {
+        navigationallowed = false;
         speaker_music.Stop();
         foreach (GameObject g in navigators)
         {

@@ -84,54 +84,52 @@ public class surfaceControlBranch : MonoBehaviour {
   /// </summary>
   void LeverInteraction(string axis) {
     RaycastHit hit;
-    if (Physics.Raycast(gl.playerCamera.transform.position, gl.playerCamera.transform.forward, out hit, gl.interactionDistance) && gl.interactionAllowed_analyzer && !gl.holdingWelder) {
-      // GetButton is true every frame while held, so the axis is restarted each frame the player
-      // keeps holding on the trigger.
-      if (Input.GetButton("Interact") && hit.collider.gameObject == trig && allowed) {
+    // GetButton is true every frame while held, so the axis is restarted each frame the player
+    // keeps holding on the trigger.
+    if (Physics.Raycast(gl.playerCamera.transform.position, gl.playerCamera.transform.forward, out hit, gl.interactionDistance) && gl.interactionAllowed_analyzer && !gl.holdingWelder && Input.GetButton("Interact") && hit.collider.gameObject == trig && allowed) {
 
-        holding = true;
-        switch (axis) {
-          case "vertical":
-            axisHost.StartAxis("vertical");
-            break;
-          case "horizontal":
-            axisHost.StartAxis("horizontal");
-            break;
-          default:
-            break;
-        }
-        if (!fs1) {
-
-          speaker.PlayOneShot(sound_leverdown);
-
-          currentRot = lever.transform.localRotation;
-          nextRot = rotDown;
-          elapsed_lever = 0;
-          moving = true;
-
-          fs2 = false;
-          fs1 = true;
-        }
+      holding = true;
+      switch (axis) {
+        case "vertical":
+          axisHost.StartAxis("vertical");
+          break;
+        case "horizontal":
+          axisHost.StartAxis("horizontal");
+          break;
+        default:
+          break;
       }
-      else {
+      if (!fs1) {
+
+        speaker.PlayOneShot(sound_leverdown);
+
+        currentRot = lever.transform.localRotation;
+        nextRot = rotDown;
+        elapsed_lever = 0;
+        moving = true;
+
+        fs2 = false;
+        fs1 = true;
+      }
+    }
+    else {
+      holding = false;
+      if (!fs2) {
+
+        speaker.PlayOneShot(sound_leverup);
+
+        currentRot = lever.transform.localRotation;
+        nextRot = rotUp;
+        elapsed_lever = 0;
+        moving = true;
+
         holding = false;
-        if (!fs2) {
 
-          speaker.PlayOneShot(sound_leverup);
-
-          currentRot = lever.transform.localRotation;
-          nextRot = rotUp;
-          elapsed_lever = 0;
-          moving = true;
-
-          holding = false;
-
-          // Blocks a new press for 0.3 seconds so a quick re-press cannot restart the lever
-          // mid-swing.
-          StartCoroutine(JankPreventer());
-          fs1 = false;
-          fs2 = true;
-        }
+        // Blocks a new press for 0.3 seconds so a quick re-press cannot restart the lever
+        // mid-swing.
+        StartCoroutine(JankPreventer());
+        fs1 = false;
+        fs2 = true;
       }
     }
   }

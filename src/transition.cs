@@ -81,14 +81,12 @@ public class transition : MonoBehaviour {
       }
     }
     else {
-      // Overwrites transitionSpeed, so later black and opaque fades also use the white speed.
-      transitionSpeed = transitionSpeed_white;
       if (color.a < 1) {
         // Color channels clamp at 1, so 255 gives white.
         color.r = 255;
         color.g = 255;
         color.b = 255;
-        color.a += Time.deltaTime * transitionSpeed;
+        color.a += Time.deltaTime * transitionSpeed_white;
       }
     }
   }
@@ -104,7 +102,7 @@ public class transition : MonoBehaviour {
         color.g = 255;
         color.b = 255;
 
-        color.a += Time.deltaTime * transitionSpeed * (-1);
+        color.a += Time.deltaTime * transitionSpeed_white * (-1);
       }
     }
   }

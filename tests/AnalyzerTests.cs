@@ -148,6 +148,14 @@ public class AnalyzerTests : Lab
         Run(0.3f);
         Assert.Equal(3, laser.cells.Count(c => c.activeSelf));
         Look(hole);
+        Run(0.25f);
+        Tilt(30);
+        Input.SetButton("Interact", false);
+        Run(0.3f);
+        Assert.Equal(4, laser.cells.Count(c => c.activeSelf));
+        Tilt(-30);
+        Look(hole);
+        Input.SetButton("Interact", true);
         Run(0.6f);
         Assert.True(laser.full);
         Input.SetButton("Interact", false);

@@ -138,6 +138,16 @@ public class CarrierLeverTests : Lab
         Hold("Interact", 1f);
         Assert.False(console.sent);
         Assert.Same(console.off, console.lights[0].material);
+        Input.SetButton("Interact", true);
+        Run(1f);
+        Tilt(30);
+        Input.SetButton("Interact", false);
+        Run(1f);
+        Assert.Same(console.off, console.lights[0].material);
+        Tilt(-30);
+        Look(console.trig_lever);
+        Run(0.1f);
+        Assert.False(console.sent);
         Run(5f);
         Assert.Equal("", console.console_lines[0].text);
     }

@@ -115,6 +115,16 @@ public class InstrumentTests : Lab
         Assert.Equal(poured, drugs.case_sevo);
         Assert.False(lever.speaker_pouring.isPlaying);
         Assert.Equal((50 + poured) / 100, drugs.liquidParent.transform.localScale.y, 3);
+        Input.SetButton("Interact", true);
+        Run(0.2f);
+        Tilt(30);
+        Input.SetButton("Interact", false);
+        Engine.Frame(Step);
+        poured = drugs.case_sevo;
+        Run(0.5f);
+        Assert.Equal(poured, drugs.case_sevo);
+        Assert.False(lever.speaker_pouring.isPlaying);
+        Tilt(-30);
         Hold("Interact", 3f);
         Assert.Equal(50f, drugs.case_sevo);
         Assert.Equal(100f, drugs.case_sum);

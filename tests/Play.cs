@@ -50,5 +50,13 @@ public abstract class Play
         Engine.Frame(Step);
     }
 
+    /// <summary>Moves the mouse up (or down, when negative) for one frame, as a player tilts the view.</summary>
+    protected static void Tilt(float mouseY)
+    {
+        Input.SetAxis("Mouse Y", mouseY);
+        Engine.Frame(Step);
+        Input.SetAxis("Mouse Y", 0);
+    }
+
     protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 }
