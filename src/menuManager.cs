@@ -154,7 +154,6 @@ public class menuManager : MonoBehaviour
         switch (task)
         {
             case "start game":
-                navigationallowed = false;
                 yield return new WaitForSeconds(1f);
                 // A new game resets day, death flag and sensitivity to 200 and removes any save.
                 PlayerPrefs.SetInt("first time", 1);
@@ -173,7 +172,6 @@ public class menuManager : MonoBehaviour
 
                 break;
             case "continue":
-                navigationallowed = false;
                 yield return new WaitForSeconds(1f);
                 PlayerPrefs.SetInt("died", 0);
                 PlayerPrefs.SetInt("first time", 0);
@@ -183,7 +181,6 @@ public class menuManager : MonoBehaviour
                 PlayerPrefs.SetInt("active day", PlayerPrefs.GetInt("save file"));
                 break;
             case "exit":
-                navigationallowed = false;
                 yield return new WaitForSeconds(1f);
                 Application.Quit();
                 break;
