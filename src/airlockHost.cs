@@ -14,11 +14,11 @@ public class airlockHost : MonoBehaviour
 
 
     /// <summary>
-    /// n must be "exterior" or "inner"; any other value does nothing.
+    /// door must be "exterior" or "inner"; any other value does nothing.
     /// </summary>
-    public void Open(string n)
+    public void Open(string door)
     {
-        switch (n)
+        switch (door)
         {
             case "exterior":
                 // Both flags are set together, so the animator never gets opening and closing at
@@ -41,9 +41,9 @@ public class airlockHost : MonoBehaviour
 
     }
 
-    public void Close(string n)
+    public void Close(string door)
     {
-        switch (n)
+        switch (door)
         {
             case "exterior":
                 anim_exterior.SetBool("opening", false);

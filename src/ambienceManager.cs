@@ -6,12 +6,12 @@ public class ambienceManager : MonoBehaviour
     public AudioSource[] ambience_interior;
 
     /// <summary>
-    /// n is "interior" or "exterior"; other values do nothing. Each source needs a speakerControls
+    /// area is "interior" or "exterior"; other values do nothing. Each source needs a speakerControls
     /// on its own object.
     /// </summary>
-    public void FadeIn(string n)
+    public void FadeIn(string area)
     {
-        switch (n)
+        switch (area)
         {
             case "interior":
                 foreach (AudioSource speaker in ambience_interior)
@@ -33,9 +33,9 @@ public class ambienceManager : MonoBehaviour
     /// <summary>
     /// Mirrors FadeIn, and an empty array fades nothing.
     /// </summary>
-    public void FadeOut(string n)
+    public void FadeOut(string area)
     {
-        switch (n)
+        switch (area)
         {
             case "interior":
                 foreach (AudioSource speaker in ambience_interior)

@@ -25,9 +25,9 @@ public class blinking : MonoBehaviour
         obj = this.gameObject.transform.GetChild(0).gameObject;
     }
 
-    IEnumerator Blink(bool var)
+    IEnumerator Blink(bool looping)
     {
-        while (var)
+        while (looping)
         {
             obj.SetActive(false);
             yield return new WaitForSeconds(delay);

@@ -22,9 +22,9 @@ public class blinkingLight : MonoBehaviour
     /// Each cycle picks one random delay from range1 to range2 and uses it for both the off and on
     /// halves.
     /// </summary>
-    IEnumerator blinking(bool var)
+    IEnumerator blinking(bool looping)
     {
-        while (var)
+        while (looping)
         {
             float delay = Random.Range(range1, range2);
 

@@ -19,11 +19,11 @@ public class childBlink : MonoBehaviour
         // Runs on every enable, including the first, so this is the one place the blink loop starts.
         StartCoroutine(blink(true));
     }
-    private IEnumerator blink(bool n)
+    private IEnumerator blink(bool looping)
     {
-        // n never changes, so the loop lasts until the object is disabled, which stops its
+        // looping never changes, so the loop lasts until the object is disabled, which stops its
         // coroutines.
-        while (n)
+        while (looping)
         {
             child.SetActive(false);
             yield return new WaitForSeconds(delay);

@@ -136,9 +136,9 @@ public class computerTransition : MonoBehaviour
         permScript.Crosshair(true);
         viewing = false;
     }
-    private void HeldItem(string v)
+    private void HeldItem(string state)
     {
-        if(v == "hide")
+        if(state == "hide")
         {
             pos_held.SetActive(false);
             return;

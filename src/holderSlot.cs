@@ -89,14 +89,14 @@ public class holderSlot : MonoBehaviour
         // trigger.
         if (slot.transform.childCount == 2)
         {
-            itemBranch src = slot.gameObject.transform.GetChild(1).gameObject.GetComponent<itemBranch>();
+            itemBranch casing = slot.gameObject.transform.GetChild(1).gameObject.GetComponent<itemBranch>();
             if (caseManager.activeRack != slotIndex)
             {
-                src.canBePickedUp = false;
+                casing.canBePickedUp = false;
             }
             if (caseManager.activeRack == slotIndex)
             {
-                src.canBePickedUp = true;
+                casing.canBePickedUp = true;
             }
         }
     }

@@ -189,12 +189,12 @@ public class injectorHost : MonoBehaviour
     /// </summary>
     public void CheckCompatibility()
     {
-        caseDetails itb = intake_parent.transform.GetChild(1).gameObject.GetComponent<caseDetails>();
+        caseDetails injectedCase = intake_parent.transform.GetChild(1).gameObject.GetComponent<caseDetails>();
         float nit = data.amount_nitro[data.activeIndex];
         float iso = data.amount_iso[data.activeIndex];
         float sev = data.amount_sevo[data.activeIndex];
 
-        if (nit == itb.case_nitro && iso == itb.case_iso && sev == itb.case_sevo)
+        if (nit == injectedCase.case_nitro && iso == injectedCase.case_iso && sev == injectedCase.case_sevo)
         {   
             //give container, user's item to analysis
             compatible = true;
@@ -210,7 +210,7 @@ public class injectorHost : MonoBehaviour
     public IEnumerator injectVisuals() //external visuals of injection mechanism
     {
         //check case information for debugging in event of bugs!
-        caseDetails casing = intake_parent.transform.GetChild(1).gameObject.GetComponent<caseDetails>(); //for the compartment and empty checker
+        caseDetails injectedCase = intake_parent.transform.GetChild(1).gameObject.GetComponent<caseDetails>(); //for the compartment and empty checker
 
         yield return new WaitForSeconds(4.78f); //extends to visual, wait for rise in insertion and inner organism to be removed
 
@@ -227,8 +227,8 @@ public class injectorHost : MonoBehaviour
             console.speaker_musicfinale.Stop();
         }
 
-        casing.inject_rate = 14f; 
-        casing.injecting = true;
+        injectedCase.inject_rate = 14f; 
+        injectedCase.injecting = true;
 
         yield return new WaitForSeconds(2.15f); //2 seconds for injection of the drug
 
@@ -250,8 +250,8 @@ public class injectorHost : MonoBehaviour
             data.isConscious = false;
         }
 
-        casing.ResetZero();
-        casing.injecting = false;
+        injectedCase.ResetZero();
+        injectedCase.injecting = false;
         // Clearing inProgress releases the panel's start checklist. trueInProgress is released
         // later, by insertCasing.
         injectorButton.inProgress = false;

@@ -105,9 +105,9 @@ public class instrumentHost : MonoBehaviour
         // Each step adds 120 degrees about z, so three steps make one full turn, for example 0 to
         // 120 to 240 to 360.
         currentRot = revolver.transform.localRotation; //get the current local rotation
-        var xx = (currentRot.eulerAngles.z + 120f); //past rotation + requested extra angle
+        var angle_z = (currentRot.eulerAngles.z + 120f); //past rotation + requested extra angle
         // nextRot.x and nextRot.y are quaternion components that are being fed in as Euler angles.
-        nextRot = Quaternion.Euler(nextRot.x, nextRot.y, xx); //keep existing xy position, but add to z extra angle
+        nextRot = Quaternion.Euler(nextRot.x, nextRot.y, angle_z); //keep existing xy position, but add to z extra angle
         rotating = true; //to start whlie loop of runtime function movement from currentCoordinate to nextCoordinate
         speaker_revolver.pitch = Random.Range(0.92f, 1f);
         speaker_revolver.PlayOneShot(sound_revolverspin);
@@ -118,8 +118,8 @@ public class instrumentHost : MonoBehaviour
         // finished within duration.
         elapsed = 0.0f;
         currentRot = revolver.transform.localRotation; //get the current local rotation
-        xx = (currentRot.eulerAngles.z + 120f); //past rotation + requested extra angle
-        nextRot = Quaternion.Euler(nextRot.x, nextRot.y, xx); //keep existing xy position, but add to z extra angle
+        angle_z = (currentRot.eulerAngles.z + 120f); //past rotation + requested extra angle
+        nextRot = Quaternion.Euler(nextRot.x, nextRot.y, angle_z); //keep existing xy position, but add to z extra angle
         speaker_revolver.pitch = Random.Range(0.92f, 1f);
         speaker_revolver.PlayOneShot(sound_revolverspin);
         yield return new WaitForSeconds(0.4f);
@@ -127,8 +127,8 @@ public class instrumentHost : MonoBehaviour
 
         elapsed = 0.0f;
         currentRot = revolver.transform.localRotation; //get the current local rotation
-        xx = (currentRot.eulerAngles.z + 120f); //past rotation + requested extra angle
-        nextRot = Quaternion.Euler(nextRot.x, nextRot.y, xx); //keep existing xy position, but add to z extra angle
+        angle_z = (currentRot.eulerAngles.z + 120f); //past rotation + requested extra angle
+        nextRot = Quaternion.Euler(nextRot.x, nextRot.y, angle_z); //keep existing xy position, but add to z extra angle
         speaker_revolver.pitch = Random.Range(0.92f, 1f);
         speaker_revolver.PlayOneShot(sound_revolverspin);
 
@@ -153,8 +153,8 @@ public class instrumentHost : MonoBehaviour
         //rotate
         elapsed = 0.0f;
         currentRot = revolver.transform.localRotation; //get the current local rotation
-        var xx = (currentRot.eulerAngles.z + 120f); //past rotation + requested extra angle
-        nextRot = Quaternion.Euler(nextRot.x, nextRot.y, xx); //keep existing xy position, but add to z extra angle
+        var angle_z = (currentRot.eulerAngles.z + 120f); //past rotation + requested extra angle
+        nextRot = Quaternion.Euler(nextRot.x, nextRot.y, angle_z); //keep existing xy position, but add to z extra angle
         rotating = true; //to start whlie loop of runtime function movement from currentCoordinate to nextCoordinate
         speaker_revolver.pitch = Random.Range(0.92f, 1f);
         speaker_revolver.PlayOneShot(sound_revolverspin);
@@ -192,14 +192,14 @@ public class instrumentHost : MonoBehaviour
     }
 
     //Active
-    public void Slot(string variable)
+    public void Slot(string state)
     {
         // The item is fetched before the switch and assumes the slot parent has at least two
         // children, even though both cases look it up again.
         itemBranch itb = instrumentIntakeSlot.transform.parent.transform.GetChild(1).gameObject.GetComponent<itemBranch>();
 
 
-        switch (variable)
+        switch (state)
         {
             case "enable":
 
@@ -219,9 +219,9 @@ public class instrumentHost : MonoBehaviour
         }
     }
 
-    public void InstrumentButtons(string variable)
+    public void InstrumentButtons(string state)
     {
-        switch (variable)
+        switch (state)
         {
             case "enable":
 

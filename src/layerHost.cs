@@ -110,27 +110,27 @@ public class layerHost : MonoBehaviour {
         if(numberOfLayersDone != 4) {
             // Each pick is removed before the next, so the three struck labels are always
             // distinct.
-            int tempvar1 = Random.Range(0, classList.Count);
-            invalidClass1 = classList[tempvar1];
-            classList.RemoveAt(tempvar1);
+            int pick1 = Random.Range(0, classList.Count);
+            invalidClass1 = classList[pick1];
+            classList.RemoveAt(pick1);
 
-            int tempvar2 = Random.Range(0, classList.Count);
-            invalidClass2 = classList[tempvar2];
-            classList.RemoveAt(tempvar2);
+            int pick2 = Random.Range(0, classList.Count);
+            invalidClass2 = classList[pick2];
+            classList.RemoveAt(pick2);
 
-            int tempvar3 = Random.Range(0, classList.Count);
-            invalidClass3 = classList[tempvar3];
-            classList.RemoveAt(tempvar3);
+            int pick3 = Random.Range(0, classList.Count);
+            invalidClass3 = classList[pick3];
+            classList.RemoveAt(pick3);
 
             StartCoroutine(Remove(3));
         } else {
-            int tempvar1 = Random.Range(0, classList.Count);
-            invalidClass1 = classList[tempvar1];
-            classList.RemoveAt(tempvar1);
+            int pick1 = Random.Range(0, classList.Count);
+            invalidClass1 = classList[pick1];
+            classList.RemoveAt(pick1);
 
-            int tempvar2 = Random.Range(0, classList.Count);
-            invalidClass2 = classList[tempvar2];
-            classList.RemoveAt(tempvar2);
+            int pick2 = Random.Range(0, classList.Count);
+            invalidClass2 = classList[pick2];
+            classList.RemoveAt(pick2);
 
             StartCoroutine(Remove(2));
         }
@@ -140,8 +140,8 @@ public class layerHost : MonoBehaviour {
     /// <summary>
     /// Each struck label blinks off, on, off over 0.6 s; only the final pass ends the analysis.
     /// </summary>
-    IEnumerator Remove(int var) {
-        if(var == 3) {
+    IEnumerator Remove(int count) {
+        if(count == 3) {
             invalidClass1.enabled = false;
             invalidClass2.enabled = false;
             invalidClass3.enabled = false;

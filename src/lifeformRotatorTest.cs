@@ -15,12 +15,12 @@ public class lifeformRotatorTest : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks a new random X angle between r1 and r2 every frame for as long as f is true; t is not
-    /// read here.
+    /// Picks a new random X angle between r1 and r2 every frame for as long as keepLooping is true; t
+    /// is not read here.
     /// </summary>
-    IEnumerator looping(bool f)
+    IEnumerator looping(bool keepLooping)
     {
-        while (f)
+        while (keepLooping)
         {
             float rot = Random.Range(r1, r2);
             organism.transform.localRotation = Quaternion.Euler(rot, organism.transform.localRotation.eulerAngles.y, organism.transform.localRotation.eulerAngles.z);

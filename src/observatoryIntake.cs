@@ -50,9 +50,9 @@ public class observatoryIntake : MonoBehaviour
     /// Sets one animator flag and clears the other so the open and close states never both stay
     /// set.
     /// </summary>
-    public void Latch(string t)
+    public void Latch(string state)
     {
-        switch(t)
+        switch(state)
         {
             case "open":
                 anim.SetBool("closing", false);

@@ -33,9 +33,9 @@ public class permissions : MonoBehaviour
         footstepScript.footstepsEnabled = true;
     }
 
-    public void Crosshair(bool variable)
+    public void Crosshair(bool show)
     {
-        if(variable)
+        if(show)
         {
             crosshair.SetActive(true);
         }

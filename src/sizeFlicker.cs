@@ -26,8 +26,8 @@ public class sizeFlicker : MonoBehaviour
     {
         while(flickering)
         {
-            float num = Random.Range(range1, range2);
-            obj.transform.localScale = new Vector3(num, num, num);
+            float scale = Random.Range(range1, range2);
+            obj.transform.localScale = new Vector3(scale, scale, scale);
             yield return new WaitForSeconds(delay);
         }
     }

@@ -177,8 +177,8 @@ public class welderBranch : MonoBehaviour
       handle_moving = true;
     }
 
-    public void Arms(bool v) {
-      if (!v) {
+    public void Arms(bool state) {
+      if (!state) {
         anim_arms.SetFloat("speed", 0);
       }
       else {
