@@ -69,9 +69,8 @@ public class diskIntake : MonoBehaviour
                     if (ejected)
                     {
                         // Only these five item names are accepted, and any other held item is
-                        // ignored. The single | evaluates every comparison, but the result is the
-                        // same as with ||.
-                        if (inventory.heldItem == "disk_alpha" | inventory.heldItem == "disk_beta" | inventory.heldItem == "disk_charlie" | inventory.heldItem == "disk_delta" | inventory.heldItem == "disk_blank")
+                        // ignored.
+                        if (inventory.heldItem == "disk_alpha" || inventory.heldItem == "disk_beta" || inventory.heldItem == "disk_charlie" || inventory.heldItem == "disk_delta" || inventory.heldItem == "disk_blank")
                         {
                             speaker.PlayOneShot(sound_insert);
                             // Custom statement that puts the disk in the slot and moves it accordingly

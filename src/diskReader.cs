@@ -38,7 +38,7 @@ public class diskReader : MonoBehaviour
             parent_table.SetActive(true);
         }
         // Parent the computer's blank disk window
-        if (activeBranch.isBlank & !activeBranch.wiped)
+        if (activeBranch.isBlank && !activeBranch.wiped)
         {
             // The blank disk window opens only until the disk is wiped, and ClearWindow does the
             // wiping.

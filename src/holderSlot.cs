@@ -51,7 +51,7 @@ public class holderSlot : MonoBehaviour
                         if (hit.collider.gameObject.GetComponent<holderSlot>().slotIndex == caseManager.activeRack)
                         {
                             // Only these two casing items can be inserted.
-                            if (inventory.heldItem == "case_drugs" | inventory.heldItem == "case_sample")
+                            if (inventory.heldItem == "case_drugs" || inventory.heldItem == "case_sample")
                             {
                                 GameObject objectToInsert = inventory.obj;
                                 itemBranch objectToInsertItemBranch = inventory.setBranch;

@@ -60,8 +60,7 @@ public class instrumentButton : MonoBehaviour
 
         if (Physics.Raycast(gl.playerCamera.transform.position, gl.playerCamera.transform.forward, out hit, gl.interactionDistance))
         {
-            // The single & still evaluates both sides, but the result matches &&.
-            if (gl.interactionAllowed_instrument && gl.holdingWelder == false && Input.GetButtonDown("Interact") & hit.collider.gameObject == mainbutton && allowed)
+            if (gl.interactionAllowed_instrument && gl.holdingWelder == false && Input.GetButtonDown("Interact") && hit.collider.gameObject == mainbutton && allowed)
             {
                 OnPress();
                 StartCoroutine(visuals());
