@@ -34,6 +34,6 @@ public class explosionManager : MonoBehaviour
     {
         yield return new WaitForSeconds(3f);
         // The scene must be in the build list under exactly this name.
-        UnityEngine.SceneManagement.SceneManager.LoadScene("exploded laboratory");
+        SceneManager.LoadScene("exploded laboratory");
     }
 }

@@ -55,8 +55,7 @@ public class flickerLight : MonoBehaviour
     {
         while (flickering)
         {
-            float tempRange = Random.Range(range1, range2);
-            lamp.range = tempRange;
+            lamp.range = Random.Range(range1, range2);
             yield return new WaitForSeconds(delay);
         }
     }

@@ -55,11 +55,10 @@ public class holderSlot : MonoBehaviour
                             {
                                 GameObject objectToInsert = inventory.obj;
                                 itemBranch objectToInsertItemBranch = inventory.setBranch;
-                                GameObject targetSlot = slot.gameObject;
                                 // Custom statement that handles the insertion process - parent item, put transform back to original, play sound, etc.
-                                objectToInsert.transform.parent = targetSlot.transform;
+                                objectToInsert.transform.parent = slot.transform;
                                 objectToInsert.transform.localPosition = new Vector3(0, 0, 0);
-                                objectToInsert.transform.rotation = targetSlot.transform.rotation;
+                                objectToInsert.transform.rotation = slot.transform.rotation;
                                 // Restores the scale stored on the item, since the held scale may
                                 // differ.
                                 objectToInsert.transform.localScale = objectToInsertItemBranch.originalScale;
@@ -89,7 +88,7 @@ public class holderSlot : MonoBehaviour
         // trigger.
         if (slot.transform.childCount == 2)
         {
-            itemBranch casing = slot.gameObject.transform.GetChild(1).gameObject.GetComponent<itemBranch>();
+            itemBranch casing = slot.transform.GetChild(1).gameObject.GetComponent<itemBranch>();
             if (caseManager.activeRack != slotIndex)
             {
                 casing.canBePickedUp = false;

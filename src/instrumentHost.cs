@@ -194,11 +194,6 @@ public class instrumentHost : MonoBehaviour
     //Active
     public void Slot(string state)
     {
-        // The item is fetched before the switch and assumes the slot parent has at least two
-        // children, even though both cases look it up again.
-        itemBranch itb = instrumentIntakeSlot.transform.parent.transform.GetChild(1).gameObject.GetComponent<itemBranch>();
-
-
         switch (state)
         {
             case "enable":

@@ -93,7 +93,7 @@ public class transition : MonoBehaviour {
   void FadingToOpaque() {
     if (fadeToOpaqueFromWhite == false) {
       if (color.a > 0) {
-        color.a += Time.deltaTime * transitionSpeed * (-1);
+        color.a -= Time.deltaTime * transitionSpeed;
       }
     }
     else {
@@ -102,7 +102,7 @@ public class transition : MonoBehaviour {
         color.g = 255;
         color.b = 255;
 
-        color.a += Time.deltaTime * transitionSpeed_white * (-1);
+        color.a -= Time.deltaTime * transitionSpeed_white;
       }
     }
   }

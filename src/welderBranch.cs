@@ -242,7 +242,7 @@ public class welderBranch : MonoBehaviour
         yield return new WaitForSeconds(shake_delay);
 
         // Return the object to its original position
-        welderParent.transform.localPosition = new Vector3(originalPosition.x, originalPosition.y, originalPosition.z);
+        welderParent.transform.localPosition = originalPosition;
         yield return new WaitForSeconds(shake_delay);
       }
     }
