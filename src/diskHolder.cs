@@ -3,17 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Per-disk data; slotIndex selects which holder position the disk snaps into.
-/// </summary>
-public class diskBranch : MonoBehaviour
-{
-    public int slotIndex;
-    public Texture[] images;
-    public string header;
-    public bool isBlank;
-    public bool wiped;
-}
-/// <summary>
 /// Rack that accepts any of the five disks and places each at the position picked by its slotIndex.
 /// </summary>
 public class diskHolder : MonoBehaviour

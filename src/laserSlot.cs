@@ -14,10 +14,6 @@ public class laserSlot : MonoBehaviour {
     public itemBranch laserBranch;
     bool done = true;
 
-    /// <summary>
-    /// The Update order matters: PickupState runs before Interaction, so this frame's lock uses the
-    /// last frame's isDown.
-    /// </summary>
     public GameObject trig_lever;
     public GameObject leverHinge;
     public GameObject laserHolder;
@@ -62,6 +58,10 @@ public class laserSlot : MonoBehaviour {
     }
 
     // Update is called once per frame
+    /// <summary>
+    /// The Update order matters: PickupState runs before Interaction, so this frame's lock uses the
+    /// last frame's isDown.
+    /// </summary>
     void Update() {
         PickupState();
         Interaction();
